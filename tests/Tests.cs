@@ -1,6 +1,7 @@
 #:package xunit.v3@3.2.2
 #:project ../src
 #:property PublishAot=false
+using System.Reflection.Emit;
 using HarmonyLib;
 using Xunit;
 
@@ -14,5 +15,14 @@ public class NoMoreCrashesTests
         socket.Send(new byte[9]);
         socket.Send(new byte[1]);
         Assert.Empty(socket.SendQueue);
+    }
+
+    [Fact]
+    public void FixingIssueTurnsOnlyTheFirstComparisonIntoNops()
+    {
+        var code = new[] { OpCodes.Ldarg_0, OpCodes.Ldloc_3, OpCodes.Ldc_I4_1, OpCodes.Bne_Un, OpCodes.Ldloc_3, OpCodes.Ldc_I4_1, OpCodes.Bne_Un_S, OpCodes.Ret };
+        var patch = AccessTools.Inner(typeof(NoMoreCrashes.NoMoreCrashes), "ZSteamSocket_SendQueuedPackages_Patch");
+        var result = (IEnumerable<CodeInstruction>)AccessTools.Method(patch, "FixingIssue").Invoke(null, new object[] { code.Select(opcode => new CodeInstruction(opcode)) });
+        Assert.Equal(new[] { OpCodes.Ldarg_0, OpCodes.Nop, OpCodes.Nop, OpCodes.Nop }.Concat(code.Skip(4)), result.Select(instruction => instruction.opcode));
     }
 }
