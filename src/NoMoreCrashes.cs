@@ -43,7 +43,7 @@ namespace NoMoreCrashes
                     }
                 }
 
-                return instructions.AsEnumerable();
+                return instructions;
             }
         }
     }
